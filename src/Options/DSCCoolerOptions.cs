@@ -11,7 +11,6 @@ using CalroVex.InstrumentSupport;
 using CalroVex.InstrumentTriosMercuryDSC;
 using CalroVex.ThermalResources.Properties;
 using CalroVex.Utils;
-using MainApp = CalroVex.Utils.MainApp.App;
 
 
 namespace CalroVex.Mercury.DSCUI.Options
@@ -234,7 +233,7 @@ namespace CalroVex.Mercury.DSCUI.Options
 			coolerDictionary.Add(MercuryCoolerTypeEnum.CompressorLowRange, _triosMercuryInstrument.CoolerTypeEnumToUserString(MercuryCoolerTypeEnum.CompressorLowRange));
 			// RCS40 and RCS90 are offered on single-sample instruments, or on multi-sample
 			// instruments only when the numeric user level is 2 or lower.
-			if (_dscInstrument.IsMultiSample == false || (int)MainApp.UserLevel <= 2)
+			if (_dscInstrument.IsMultiSample == false || (int)MainApp.App.UserLevel <= 2)
 			{
 				coolerDictionary.Add(MercuryCoolerTypeEnum.RCS40, _triosMercuryInstrument.CoolerTypeEnumToUserString(MercuryCoolerTypeEnum.RCS40));
 				coolerDictionary.Add(MercuryCoolerTypeEnum.RCS90, _triosMercuryInstrument.CoolerTypeEnumToUserString(MercuryCoolerTypeEnum.RCS90));

@@ -15,7 +15,6 @@ namespace CalroVex.Mercury.DSCUI.Options
     using System.Threading.Tasks;
     using InstrumentMercuryDsc.Nodes;
     using InstrumentSupport;
-    using InstrumentMercury;
     using Mercury;
     using InstrumentMercuryTypesDsc.Actions.Commands.CORTEX;
     using InstrumentTriosMercuryDSC;

@@ -1,4 +1,3 @@
-using CalroVex.MercuryCommonViewModel;
 
 namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.T1 
 {

@@ -13,7 +13,6 @@ using CalroVex.MercuryCommonCalibrationService;
 using CalroVex.Mercury.GeneralUI.CalibrationAnalysisUI;
 using CalroVex.Mercury.GeneralUI.TAFileSystemTiller;
 using CalroVex.Mercury.GeneralUI;
-using CalroVex.Mercury.GeneralCalManager;
 using MercuryUnitsUtils;
 using System;
 using System.Collections.Generic;
@@ -22,11 +21,8 @@ using Microsoft.Win32;
 
 using CalroVex.Utils;
 using GSO = CalroVex.ThermalResources.Properties.Resources;
-using CalroVex.Mercury.GeneralDocs;
 using CalroVex.MercuryCommonUnitsService;
-using CalroVex.MercuryCommonTestService;
 using CalroVex.AppCommonContainer;
-using CalroVex.Mercury.GeneralUI.Plugins.MercuryCommonTestPlugin;
 using System.ComponentModel;
 using CalroVex.InstrumentMercuryDSC;
 
@@ -91,7 +87,7 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.T1
 			var brun = CalibrationSummaries[0].SourceFiles.FirstOrDefault(x => x.SamplePan.SampleMass.DoubleValue == 0).AbsoluteFilePath;
 			// The cast assumes the first summary is DSC calibration data. Any other summary type
 			// throws here.
-			var coolerType = ((CalibrationSummaryDsc.DscCalData)CalibrationSummaries[0]).CoolerType;
+			var coolerType = ((InstrumentTriosMercuryDSC.CalibrationSummaryDsc.DscCalData)CalibrationSummaries[0]).CoolerType;
 
 			return result
 						.Replace("<BRUN>", brun)
