@@ -125,9 +125,9 @@ namespace CalroVex.Mercury.DSCUI.Options
 			// no setting is marked modified just by opening the page.
 			_initialized = true;
 			chkLeaveCoolerOn.Visible = true;
-			lbltxtAutoFillTemp.Visible = true;
-			chkLNCSAutoFill.Visible = true;
-			txtAutoFillTemp.Visible = true;
+			lbltxtAutoFillTemp.Visible = _lnp.IsOnline;
+			chkLNCSAutoFill.Visible = _lnp.IsOnline;
+			txtAutoFillTemp.Visible = _lnp.IsOnline;
 			optionsBorderBox1.Visible = true;
 			coolerReadinessCheckBox.Visible = true;
 			coolerReadinessCheckBox.Enabled = true;

@@ -881,16 +881,14 @@ namespace CalroVex.Mercury.DSCUI.Options
         /// <summary>
         /// Before the camera or photocalorimeter is turned on, an online and enabled autosampler
         /// must have its lid open and then be disabled. The lid command and the disabling run on a
-        /// worker task, and the method returns without waiting for it. So a false return comes only
-        /// from work already done by the time the method returns.
+        /// worker task, and the method waits for it, so a failed lid move returns false.
         /// </summary>
         private bool OpenLidDisableAutoSampler()
         {
             var ok = true;
             if (_autosampler.IsOnline && _autosampler.IsEnabled)
             {
-                // The command result is read with .Result inside the task, so the UI thread is not
-                // blocked waiting for the instrument.
+                // The command result is read with .Result inside the task.
                 Task.Factory.StartNew(() =>
                     {
                         // The lid is moved only when it reports closed; when it is already open,
@@ -914,7 +912,7 @@ namespace CalroVex.Mercury.DSCUI.Options
                         {
                             _autosampler.IsEnabled = false;
                         }
-                    });
+                    }).Wait();
             }
 
             return ok;
