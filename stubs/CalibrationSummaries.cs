@@ -292,7 +292,12 @@ namespace CalroVex.InstrumentTriosMercuryDSC.CalibrationSummaryDsc
 		public MercuryHeatFlowType SelectedHeatFlowType
 		{
 			get { return _selectedHeatFlowType; }
-			set { _selectedHeatFlowType = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("SelectedHeatFlowType")); }
+			set { _selectedHeatFlowType = value; RaisePropertyChanged("SelectedHeatFlowType"); }
+		}
+
+		protected void RaisePropertyChanged(string propertyName)
+		{
+			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 		}
 	}
 
@@ -342,7 +347,14 @@ namespace CalroVex.InstrumentTriosMercuryDSC.CalibrationSummaryDsc
 		{
 		}
 
-		public Dictionary<CalibrationStandard, List<TempCalKCellAnalysis>> KCellInputAnalysis { get; set; } = new Dictionary<CalibrationStandard, List<TempCalKCellAnalysis>>();
+		private Dictionary<CalibrationStandard, List<TempCalKCellAnalysis>> _kCellInputAnalysis = new Dictionary<CalibrationStandard, List<TempCalKCellAnalysis>>();
+
+		public Dictionary<CalibrationStandard, List<TempCalKCellAnalysis>> KCellInputAnalysis
+		{
+			get { return _kCellInputAnalysis; }
+			set { _kCellInputAnalysis = value; RaisePropertyChanged("KCellInputAnalysis"); }
+		}
+
 		public bool KcellAppliedChecked { get; set; }
 		public CalibrationStandard SelectedStandard { get; set; }
 

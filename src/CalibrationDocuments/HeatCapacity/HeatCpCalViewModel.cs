@@ -30,9 +30,6 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.HeatCapacity
             MercuryCommonCalibrationService.ICalibrationSummaryBase summary = dsummary;
             Title = summary.InstrumentResponse.CalibrationType == InstrumentSupport.CalibrationTypes.Heat_Capacity ? Resources.HeatCapacity : Resources.RevCpCalibration;
             HeatCpSummary = summary;
-            // This overwrites the title chosen above, so the report is always titled HeatCapacity,
-            // even for a RevCp summary.
-            Title = Resources.HeatCapacity;
             HeatCpSummary = summary;
 
             // In Manual mode nothing runs automatically; otherwise the automatic action runs once

@@ -712,7 +712,7 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.Temperature_KCell
                 ((CalroVex.AppCommonContainer.AppCommonInstrument)TriosMercuryCommonPlugin).TheMercuryInstrument.Cortex.Calibrations[t0].GUID)
             {
                 error = MercuryTransformationErrors.TZeroMismatch;
-                reason = ret ? Properties.Resources.TZeroMismatch :
+                reason = ret ? ((t0 == CalibrationTypes.DSCT0) ? Properties.Resources.TZeroMismatch : Properties.Resources.T1Mismatch) :
                     string.Format("{0} {1}", reason, (t0 == CalibrationTypes.DSCT0) ? Properties.Resources.TZeroMismatch : Properties.Resources.T1Mismatch);
                 return false;
             }
