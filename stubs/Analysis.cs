@@ -109,22 +109,22 @@ namespace CalroVex.CommonComponents.Analysis
 	public class GraphView : IAnalyseableView
 	{
 		private readonly CalibrationDocument _doc;
+		private readonly GraphAxisDefaultsCollection _axisDefaults;
 
 		public GraphView(CalibrationDocument doc, List<Guid> zoneIds, GraphAxisDefaultsCollection axisDefaults)
 		{
 			_doc = doc;
 			ZoneIds = zoneIds;
-			AxisDefaults = axisDefaults;
+			_axisDefaults = axisDefaults;
 		}
 
 		public List<Guid> ZoneIds { get; }
-		public GraphAxisDefaultsCollection AxisDefaults { get; }
 		public AnalysisModel Model { get; private set; }
 		public bool UseUIThreadForNextAnalysis { get; set; }
 
 		public AnalysisModel CreateAndInitializeAnalysis(AnalysisModel model)
 		{
-			model.Bind(_doc.GetZone(ZoneIds[0]), AxisDefaults.Variables[0], AxisDefaults.Variables[2]);
+			model.Bind(_doc.GetZone(ZoneIds[0]), _axisDefaults.Variables[0], _axisDefaults.Variables[2]);
 			Model = model;
 			return model;
 		}

@@ -14,7 +14,7 @@ using CalroVex.PublicInterfaces.Utils.Enums;
 
 namespace CalroVex.PublicInterfaces.Utils.Enums
 {
-	public enum NotificationLevel { Information, Warning, Error }
+	public enum NotificationLevel { Warning }
 }
 
 namespace CalroVex.Utils
@@ -110,10 +110,8 @@ namespace CalroVex.Utils
 	{
 		protected AppViewSettingsBase(int id)
 		{
-			Id = id;
 		}
 
-		public int Id { get; }
 		protected object Key { get; } = new object();
 
 		public virtual bool FastRead(BinaryReader reader, IFastSerializationLog log, object o)
