@@ -175,9 +175,9 @@ namespace CalroVex.Mercury.DSCUI.Tests
 			var multi = Show(new DSCGeneralOptions(Instrument(true)));
 			Assert.Equal(new[] { "X3 Standard lid", "X3 High temperature lid" }, Items(multi, "cmbLidType"));
 
-			Instrument();
+			var instrument = Instrument();
 			Cortex.Model = MercuryInstrumentModels.ModelDSCSaturnE;
-			var saturn = Show(new DSCGeneralOptions((TriosMercuryDSCInstrument)((HostApplication)MainApp.App).Instrument));
+			var saturn = Show(new DSCGeneralOptions(instrument));
 			Assert.False(Get<ComboBox>(saturn, "cmbLidType").Visible);
 		}
 
@@ -218,10 +218,10 @@ namespace CalroVex.Mercury.DSCUI.Tests
 			Assert.False(Node<DSCPcaNode>().IsEnabled);
 			Assert.Contains("notify Warning 2531: The autosampler lid could not be opened, so the photocalorimeter was not enabled.", written);
 
-			Instrument();
+			var instrument = Instrument();
 			Cortex.CameraEnabled = true;
 			Node<DSCPcaNode>().IsEnabled = true;
-			page = Show(new DSCGeneralOptions((TriosMercuryDSCInstrument)((HostApplication)MainApp.App).Instrument));
+			page = Show(new DSCGeneralOptions(instrument));
 			Assert.False(Get<CheckBox>(page, "pcaEnabledCheckBox").Checked);
 			Assert.True(Get<CheckBox>(page, "cameraEnabledCheckBox").Checked);
 		}
@@ -229,9 +229,9 @@ namespace CalroVex.Mercury.DSCUI.Tests
 		[Fact]
 		public void CameraAndPhotocalorimeterAreHiddenOnAPressureCell()
 		{
-			Instrument();
+			var instrument = Instrument();
 			((DSCFEPNode)_dsc.FEP).CellType = CellTypes.CellTypePressure;
-			var page = Show(new DSCGeneralOptions((TriosMercuryDSCInstrument)((HostApplication)MainApp.App).Instrument));
+			var page = Show(new DSCGeneralOptions(instrument));
 			Assert.False(Get<CheckBox>(page, "cameraEnabledCheckBox").Visible);
 			Assert.True(Get<ComboBox>(page, "pressureGasCombo").Visible);
 			Assert.False(Get<ComboBox>(page, "cmbGas2").Visible);
