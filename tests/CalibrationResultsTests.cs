@@ -87,6 +87,15 @@ namespace CalroVex.Mercury.DSCUI.Tests
 			Assert.Equal("T1 Calibration\nBlank run: /runs/blank.tri\nCooler type: RCS90\n", viewModel.PrintString);
 		}
 
+		private static string Refusal(CalibrationAnalysisBaseViewModel viewModel, MercuryTransformationErrors expected)
+		{
+			MercuryTransformationErrors error;
+			string reason;
+			Assert.False(viewModel.CanApply(out error, out reason));
+			Assert.Equal(expected, error);
+			return reason;
+		}
+
 		private CpCalData HeatCapacity(CalibrationTypes type, string standard = "Sapphire")
 		{
 			var summary = new CpCalData(new MercuryCalibrationResponse(type)) { CoolerType = MercuryCoolerTypeEnum.RCS40, SelectedStandard = new CalibrationStandard(standard, 0, 0) };
@@ -124,28 +133,22 @@ namespace CalroVex.Mercury.DSCUI.Tests
 		{
 			var summary = HeatCapacity(CalibrationTypes.Heat_Capacity);
 			var viewModel = new HeatCpCalViewModel(_doc);
-			MercuryTransformationErrors error;
-			string reason;
 
-			Assert.False(viewModel.CanApply(out error, out reason));
-			Assert.Equal(MercuryTransformationErrors.NotAllPreviousCalibrationsApplied, error);
-			Assert.Equal("No Tzero calibration is applied on the instrument. No temperature calibration is applied on the instrument. No cell constant calibration is applied on the instrument.", reason);
+			Assert.Equal("No Tzero calibration is applied on the instrument. No temperature calibration is applied on the instrument. No cell constant calibration is applied on the instrument.",
+				Refusal(viewModel, MercuryTransformationErrors.NotAllPreviousCalibrationsApplied));
 
 			foreach (var type in new[] { CalibrationTypes.Tzero, CalibrationTypes.Temperature, CalibrationTypes.KCell })
 			{
 				OnInstrument(type);
 				summary.Dependencies[type] = Guid.NewGuid();
 			}
-			Assert.False(viewModel.CanApply(out error, out reason));
-			Assert.Equal(MercuryTransformationErrors.CalibrationNotBasedOnInstrumentsCurrentCalibration, error);
+			var reason = Refusal(viewModel, MercuryTransformationErrors.CalibrationNotBasedOnInstrumentsCurrentCalibration);
 			Assert.StartsWith("The Tzero calibration", reason);
 			Assert.Contains(" The temperature calibration", reason);
 			Assert.Contains(" The cell constant calibration", reason);
 
 			((MercuryCalibrationResponse)summary.InstrumentResponse).IsValid = false;
-			Assert.False(viewModel.CanApply(out error, out reason));
-			Assert.Equal(MercuryTransformationErrors.CalibrationOutsideOfAcceptableRange, error);
-			Assert.Equal("The calibration factor is outside of the acceptable range.", reason);
+			Assert.Equal("The calibration factor is outside of the acceptable range.", Refusal(viewModel, MercuryTransformationErrors.CalibrationOutsideOfAcceptableRange));
 		}
 
 		[Fact]
@@ -153,15 +156,11 @@ namespace CalroVex.Mercury.DSCUI.Tests
 		{
 			var summary = HeatCapacity(CalibrationTypes.RevCp);
 			var viewModel = new HeatCpCalViewModel(_doc);
-			MercuryTransformationErrors error;
-			string reason;
 
-			Assert.False(viewModel.CanApply(out error, out reason));
-			Assert.StartsWith("No T1 calibration is applied on the instrument.", reason);
+			Assert.StartsWith("No T1 calibration is applied on the instrument.", Refusal(viewModel, MercuryTransformationErrors.NotAllPreviousCalibrationsApplied));
 			OnInstrument(CalibrationTypes.HeatFlow);
 			summary.Dependencies[CalibrationTypes.HeatFlow] = Guid.NewGuid();
-			Assert.False(viewModel.CanApply(out error, out reason));
-			Assert.StartsWith("The T1 calibration on the instrument is not the one", reason);
+			Assert.StartsWith("The T1 calibration on the instrument is not the one", Refusal(viewModel, MercuryTransformationErrors.NotAllPreviousCalibrationsApplied));
 		}
 
 		private TempCalKCellAnalysis Run(CalibrationStandard standard, float onset, float enthalpy, bool tickTemperature = true, bool tickKCell = false)
@@ -246,15 +245,6 @@ namespace CalroVex.Mercury.DSCUI.Tests
 			_app.UserLevel = UserLevel.UserLevelQC;
 			indiumRun.ApplyKCell = true;
 			Assert.Same(_tin, kcell.SelectedStandard);
-		}
-
-		private string Refusal(TempKcellCalViewModel viewModel, MercuryTransformationErrors expected)
-		{
-			MercuryTransformationErrors error;
-			string reason;
-			Assert.False(viewModel.CanApply(out error, out reason));
-			Assert.Equal(expected, error);
-			return reason;
 		}
 
 		[Fact]
