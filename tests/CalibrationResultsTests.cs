@@ -214,7 +214,7 @@ namespace CalroVex.Mercury.DSCUI.Tests
 			Assert.Equal(157.2f, Table(temperature)[0].Measured, 3);
 			Assert.Equal(28.45f / 28.5f, CellConstant(viewModel).KcellEntry.KCellT1, 4);
 			var report = viewModel.PrintString;
-			Assert.Contains("Cooler type: CompressorLowRange", report);
+			Assert.StartsWith("Cooler type: CompressorLowRange\n", report);
 			Assert.Contains("Known: 156.600  Measured: 157.200\n", report);
 			Assert.Contains("Known: 231.900  Measured: 232.500\n", report);
 			Assert.Contains("Cell constant (K) 0.998\n", report);

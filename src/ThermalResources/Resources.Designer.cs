@@ -30,6 +30,11 @@ namespace CalroVex.ThermalResources.Properties
 
 		public static CultureInfo Culture { get; set; }
 
+		public static string Apply
+		{
+			get { return ResourceManager.GetString("Apply", Culture); }
+		}
+
 		public static string AutoSamplerFailedCannotEnableCamera
 		{
 			get { return ResourceManager.GetString("AutoSamplerFailedCannotEnableCamera", Culture); }
@@ -68,6 +73,11 @@ namespace CalroVex.ThermalResources.Properties
 		public static string CellConstant
 		{
 			get { return ResourceManager.GetString("CellConstant", Culture); }
+		}
+
+		public static string GoTo
+		{
+			get { return ResourceManager.GetString("GoTo", Culture); }
 		}
 
 		public static string HeatCapacity

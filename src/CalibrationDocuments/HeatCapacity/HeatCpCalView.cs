@@ -1,5 +1,7 @@
 using System.Windows.Controls;
+using System.Windows.Data;
 using CalroVex.Utils;
+using GSO = CalroVex.ThermalResources.Properties.Resources;
 
 namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.HeatCapacity
 {
@@ -12,6 +14,13 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.HeatCapacity
 		{
 			ViewModel = new HeatCpCalViewModel(doc);
 			DataContext = ViewModel;
+
+			var description = new TextBlock();
+			description.SetBinding(TextBlock.TextProperty, new Binding("HeatCpSummary.Description"));
+			var panel = new StackPanel();
+			panel.Children.Add(description);
+			panel.Children.Add(new Button { Content = GSO.Apply, Command = ViewModel.ApplyCommand });
+			Content = panel;
 		}
 
 		public HeatCpCalViewModel ViewModel { get; }
