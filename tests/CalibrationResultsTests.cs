@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using CalroVex.CommonComponents.Analysis;
@@ -59,6 +60,15 @@ namespace CalroVex.Mercury.DSCUI.Tests
 			return zone;
 		}
 
+		/// <summary>A zone whose delta T rises by 1e-5 a degree from the given value at 0 degrees.</summary>
+		private ResultsZone LineZone(string comment, double offset)
+		{
+			var zone = Zone(comment);
+			zone.Data[ThermalVariableConstants.SampleTCUnc] = Enumerable.Range(0, 21).Select(i => i * 10.0).ToArray();
+			zone.Data[ThermalVariableConstants.DeltaTUncUVFilt] = Enumerable.Range(0, 21).Select(i => offset + 0.00001 * i * 10.0).ToArray();
+			return zone;
+		}
+
 		[Fact]
 		public void T1FitSetsSlopeOffsetAndLimitsAndFillsTheReport()
 		{
@@ -66,9 +76,8 @@ namespace CalroVex.Mercury.DSCUI.Tests
 			var summary = new DscCalData(response) { CoolerType = MercuryCoolerTypeEnum.RCS90, HeatingRate = 20 };
 			summary.SourceFiles = new[] { new CalibrationSourceFile("/runs/sapphire.tri", 25.1), new CalibrationSourceFile("/runs/blank.tri", 0) };
 			_doc.CalibrationSummaries.Add(summary);
-			var zone = Zone("Limits,50,150");
-			zone.Data[ThermalVariableConstants.SampleTCUnc] = Enumerable.Range(0, 21).Select(i => i * 10.0).ToArray();
-			zone.Data[ThermalVariableConstants.DeltaTUncUVFilt] = Enumerable.Range(0, 21).Select(i => 0.002 + 0.00001 * i * 10.0).ToArray();
+			LineZone("Limits,0,100", 0);
+			var zone = LineZone("Limits,50,150", 0.002);
 			var viewModel = new T1CalViewModel(_doc);
 
 			viewModel.GoToCommand.Execute(null);
@@ -85,6 +94,38 @@ namespace CalroVex.Mercury.DSCUI.Tests
 			Assert.Equal("From 50.000 to 120.000 \u00b0C at 20.000 \u00b0C/min", summary.Description);
 			Assert.Equal("Limits,50,120", zone.GetComments()[1]);
 			Assert.Equal("T1 Calibration\nBlank run: /runs/blank.tri\nCooler type: RCS90\n", viewModel.PrintString);
+			summary.SourceFiles = new[] { new CalibrationSourceFile("/runs/sapphire.tri", 25.1) };
+			Assert.Equal("T1 Calibration\nBlank run: \nCooler type: RCS90\n", viewModel.PrintString);
+		}
+
+		[Fact]
+		public void LimitCommentsKeepTheirFieldsUnderACommaCulture()
+		{
+			var culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				_doc.CalibrationSummaries.Add(new DscCalData(new DSCCmdGetT1CalibrationResponse()));
+				var t1Zone = LineZone("Limits,50.5,150", 0.002);
+				new T1CalViewModel(_doc).GoToCommand.Execute(null);
+				Assert.Equal(new[] { 50.5, 150.0 }, Graph.Model.LimitParameters.Select(p => p.Value));
+				Graph.Model.LimitParameters[1].Value = 120.25;
+				Graph.AcceptAnalysis();
+				Assert.Equal("Limits,50.5,120.25", t1Zone.GetComments()[1]);
+
+				_doc.CalibrationSummaries.Clear();
+				var run = Run(_indium, 0f, 0f);
+				Temperature(run, Run(_tin, 232f, 60f));
+				var zone = PeakZone("T1,150.5,165", run);
+				new TempKcellCalViewModel(_doc).GoToCommand.Execute(run);
+				Assert.Equal(150.5, Graph.Model.LimitParameters[0].Value);
+				Graph.AcceptAnalysis();
+				Assert.Equal("T1,150.5,165", zone.GetComments()[1]);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		private static string Refusal(CalibrationAnalysisBaseViewModel viewModel, MercuryTransformationErrors expected)
@@ -313,6 +354,26 @@ namespace CalroVex.Mercury.DSCUI.Tests
 			Assert.True(float.IsNaN(response.KcellEntry.KCellT4) && float.IsNaN(response.KcellEntry.KCellT4P));
 			Assert.Equal(1.1f, response.AdditionalEntries[0].KcellT1);
 			Assert.True(float.IsNaN(response.AdditionalEntries[0].KcellT4) && float.IsNaN(response.AdditionalEntries[0].KcellT4P));
+
+			_doc.CalibrationSummaries.Clear();
+			_doc.CalibrationApplied = false;
+			Cortex.HeatFlowType = MercuryHeatFlowType.T4PLong;
+			Temperature(Run(_indium, 157f, 28f, false, true));
+			viewModel = new TempKcellCalViewModel(_doc);
+			response = CellConstant(viewModel);
+			Assert.True(viewModel.PushCalibration());
+			Assert.Equal(28.45f / 28f, response.KcellEntry.KCellT4P, 4);
+			Assert.True(float.IsNaN(response.KcellEntry.KCellT1) && float.IsNaN(response.KcellEntry.KCellT4));
+		}
+
+		/// <summary>The run's zone with the scalars a peak integration of it gives.</summary>
+		private ResultsZone PeakZone(string comment, TempCalKCellAnalysis run)
+		{
+			var zone = Zone(comment, run.ResultFileProcedureGuid);
+			zone.ScalarPool[CommonComponents.Analysis.ThermalCommon.ScalarIds.EnthalpyNormalized] = new Scalar(-28450);
+			zone.ScalarPool[AnalysisScalarIds.OnsetX] = new Scalar(156.9);
+			zone.ScalarPool[CommonComponents.Analysis.ThermalCommon.ScalarIds.OnsetCalSlope] = new Scalar(1.5);
+			return zone;
 		}
 
 		[Fact]
@@ -320,10 +381,7 @@ namespace CalroVex.Mercury.DSCUI.Tests
 		{
 			var run = Run(_indium, 0f, 0f);
 			Temperature(run, Run(_tin, 232f, 60f));
-			var zone = Zone("T1,150,165", run.ResultFileProcedureGuid);
-			zone.ScalarPool[CommonComponents.Analysis.ThermalCommon.ScalarIds.EnthalpyNormalized] = new Scalar(-28450);
-			zone.ScalarPool[AnalysisScalarIds.OnsetX] = new Scalar(156.9);
-			zone.ScalarPool[CommonComponents.Analysis.ThermalCommon.ScalarIds.OnsetCalSlope] = new Scalar(1.5);
+			var zone = PeakZone("T1,150,165", run);
 			var viewModel = new TempKcellCalViewModel(_doc);
 
 			viewModel.GoToCommand.Execute(run);

@@ -16,6 +16,7 @@ using CalroVex.Mercury.GeneralUI;
 using MercuryUnitsUtils;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CalroVex.ThermalCommon;
 using Microsoft.Win32;
 
@@ -83,8 +84,8 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.T1
 			string result = base.CommonPrintStringReplace(input);
 
 			// The blank-run path comes from the first source file with zero sample mass. If no
-			// file has zero mass, FirstOrDefault returns null and reading its path throws.
-			var brun = CalibrationSummaries[0].SourceFiles.FirstOrDefault(x => x.SamplePan.SampleMass.DoubleValue == 0).AbsoluteFilePath;
+			// file has zero mass, the path is left empty in the report.
+			var brun = CalibrationSummaries[0].SourceFiles.FirstOrDefault(x => x.SamplePan.SampleMass.DoubleValue == 0)?.AbsoluteFilePath;
 			// The cast assumes the first summary is DSC calibration data. Any other summary type
 			// throws here.
 			var coolerType = ((InstrumentTriosMercuryDSC.CalibrationSummaryDsc.DscCalData)CalibrationSummaries[0]).CoolerType;
@@ -107,9 +108,9 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.T1
 			Guid xvar = ThermalVariableConstants.SampleTCUnc;
 			Guid yvar = ThermalVariableConstants.DeltaTUncUVFilt;
 			// The zone comment is expected in the form "Limits,<left>,<right>", for example
-			// "Limits,50,150" gives limits 50 and 150. It is parsed with the current culture.
+			// "Limits,50,150" gives limits 50 and 150. It is parsed with the invariant culture.
 			string[] limits = theZone.GetComments().Find(x => x.Contains("Limits")).Split(',');
-			ShowExperiment(xvar, yvar, Double.Parse(limits[1]), Double.Parse(limits[2]));
+			ShowExperiment(xvar, yvar, Double.Parse(limits[1], CultureInfo.InvariantCulture), Double.Parse(limits[2], CultureInfo.InvariantCulture));
 		}
 		///
 		/// <summary>
@@ -225,7 +226,7 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.T1
                    [(byte)InputAxesTypes.Y] = ThermalVariableConstants.DeltaTUncUVFilt,
                };
 
-               cyx.SetInputData(null, AnalysisDocument.Results[0], null, null, axesType);
+               cyx.SetInputData(null, theZone, null, null, axesType);
                var step = cyx.Step as CurveYatXStep;
                if (step != null)
                {
@@ -254,8 +255,8 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.T1
 
          int index = theZone.GetComments().FindIndex(x => x.Contains("Limits"));
 	      // The new limits are written back into the same "Limits" comment that OnGoToCommand
-	      // parses, which keeps the next rerun on these limits.
-	      theZone.SetComment(index, string.Format("{0},{1},{2}", "Limits", initialTemp, finalTemp));
+	      // parses, in the invariant culture, which keeps the next rerun on these limits.
+	      theZone.SetComment(index, string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", "Limits", initialTemp, finalTemp));
 
 			RaisePropertyChanged("T1Summary");
 		}

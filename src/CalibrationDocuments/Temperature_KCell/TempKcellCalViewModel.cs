@@ -252,7 +252,7 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.Temperature_KCell
             }
             set
             {
-                if (SelectedInputFilesKCellAverageList != null)
+                if (_selectedInputFilesTempAverageList != null)
                 {
                     foreach (var analysisFile in _selectedInputFilesTempAverageList)
                     {
@@ -492,6 +492,7 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.Temperature_KCell
                             }
                             break;
                         case MercuryHeatFlowType.T4P:
+                        case MercuryHeatFlowType.T4PLong:
                             Response.KcellEntry.KCellT4 = float.NaN;
                             Response.KcellEntry.KCellT1 = float.NaN;
                             if (Response.AdditionalEntries.Count > 0)
@@ -610,6 +611,7 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.Temperature_KCell
 
                     var tempString = Properties.Resources.TemperatureCalibration + " " +
                                     Properties.Resources.OffsetTooLarge + ": ";
+                    var rowFlagged = false;
                     // Sorting is on known temperatures only, since the spacing rule applies to the
                     // reference points and not to the measured ones.
                     var tempOrder = ((DSCCmdGetTemperatureCalibrationResponse)TempCalSummary.InstrumentResponse)
@@ -647,11 +649,12 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.Temperature_KCell
                         {
                             error = MercuryTransformationErrors.InvalidResults;
                             tempString += Math.Abs(tempInfo.Correct - tempInfo.Measured) + " ";
+                            rowFlagged = true;
                         }
                     }
                     // The reason is replaced only when a row was flagged here, so text already set
                     // by the base check is otherwise kept.
-                    if (error == MercuryTransformationErrors.InvalidResults)
+                    if (rowFlagged)
                     {
                         reason = tempString;
                     }
@@ -764,10 +767,10 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.Temperature_KCell
                     break;
             }
            
-            // The comment is stored as "name,first,second", so fields 1 and 2 give the two limits
-            // used to show the run.
-            ShowExperiment(seriesGuid, xVarGuid, file.ResultFileProcedureGuid, Double.Parse(data[1]),
-                Double.Parse(data[2]));
+            // The comment is stored as "name,first,second" in invariant culture, so fields 1 and 2
+            // give the two limits used to show the run.
+            ShowExperiment(seriesGuid, xVarGuid, file.ResultFileProcedureGuid, Double.Parse(data[1], CultureInfo.InvariantCulture),
+                Double.Parse(data[2], CultureInfo.InvariantCulture));
 
         }
 
@@ -840,23 +843,23 @@ namespace CalroVex.Mercury.DSCUI.CalibrationDocuments.Temperature_KCell
                         case MercuryHeatFlowType.T4PLong:
                         case MercuryHeatFlowType.T4P:
                             var index = comments.FindIndex(x => x.Contains("T4P"));
-                            // The comment is written back as "name,first,second" with the second
-                            // value in invariant culture, the same layout that is split when the
-                            // run is opened.
+                            // The comment is written back as "name,first,second" with both values
+                            // in invariant culture, the same layout that is split when the run is
+                            // opened.
                             activeInputTrace.SetComment(index, string.Format("{0},{1},{2}", "T4P",
-                                model.LimitParameters[0].Value,
+                                model.LimitParameters[0].Value.ToString(CultureInfo.InvariantCulture),
                                 model.LimitParameters[5].Value.ToString(CultureInfo.InvariantCulture)));
                             break;
                         case MercuryHeatFlowType.T4:
                             index = comments.FindIndex(x => x.Contains("T4"));
                             activeInputTrace.SetComment(index, string.Format("{0},{1},{2}", "T4",
-                                model.LimitParameters[0].Value,
+                                model.LimitParameters[0].Value.ToString(CultureInfo.InvariantCulture),
                                 model.LimitParameters[5].Value.ToString(CultureInfo.InvariantCulture)));
                             break;
                         case MercuryHeatFlowType.T1:
                             index = comments.FindIndex(x => x.Contains("T1"));
                             activeInputTrace.SetComment(index, string.Format("{0},{1},{2}", "T1",
-                                model.LimitParameters[0].Value,
+                                model.LimitParameters[0].Value.ToString(CultureInfo.InvariantCulture),
                                 model.LimitParameters[5].Value.ToString(CultureInfo.InvariantCulture)));
                             break;
                     }
