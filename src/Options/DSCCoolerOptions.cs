@@ -120,6 +120,7 @@ namespace CalroVex.Mercury.DSCUI.Options
 			SetEnabled();
 
 			_dscInstrument.Cortex.PropertyChanged += CortexOnPropertyChanged;
+			coolerReadinessCheckBox.Checked = _dscInstrument.DscCortex.WaitForCoolerReadiness;
 			// Set only after every initial value has been loaded, so ControlValueChanged ignores
 			// the CheckedChanged/TextChanged events raised while the controls are being filled and
 			// no setting is marked modified just by opening the page.
@@ -131,7 +132,6 @@ namespace CalroVex.Mercury.DSCUI.Options
 			optionsBorderBox1.Visible = true;
 			coolerReadinessCheckBox.Visible = true;
 			coolerReadinessCheckBox.Enabled = true;
-			coolerReadinessCheckBox.Checked = _dscInstrument.DscCortex.WaitForCoolerReadiness;
 		}
 
 		private void PreventLnp5PercentCheckboxOnCheckedChanged(object sender, EventArgs e)
